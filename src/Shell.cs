@@ -1,0 +1,212 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[System.Serializable]
+public class Shell : MonoBehaviour {
+	
+	public Vector3 target;
+	public float damping = 1.5f;
+	public GameObject splash;
+	public GameObject hit;
+    public GameObject gameman;
+	public int count;
+    public bool test = true;
+    public GameObject xplo;
+    public GameObject smoke;
+    public Vector3 spawnrot;
+    public GameObject miss;
+    
+	public virtual void Start()  {
+      // x of -90 is set on spawnrot here.
+      spawnrot.x = -90;
+        gameman = GameObject.FindWithTag("MainCamera");
+		StartCoroutine(delayinv());
+		
+		}
+	
+	
+	public virtual void Update()  {
+
+				// Slerp by deltaTime*damping turns the nose gradually, so the shell curves in at 5
+				// units per second instead of flying straight.
+				Quaternion rotation = Quaternion.LookRotation(target - transform.position);
+            	transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * damping);
+            	transform.Translate(Vector3.forward * Time.deltaTime * 5);
+	}
+	
+	public virtual void OnTriggerEnter( Collider other  )  {
+		// The single-player branch runs only after test is cleared; test starts true and nothing
+		// shown clears it.
+		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).multiplayer == 0 && !test){
+			if(other.gameObject.tag == "eship"){
+				// count goes to 1 on the first ship contact, so later ship colliders spawn no
+				// extra explosions and the cell handler below takes the hit path.
+				if(count <= 0){
+	  			    count = 1;
+					Instantiate(xplo, transform.position, Quaternion.identity);
+					Instantiate(smoke, target, Quaternion.identity);
+					
+				}
+			}
+		// Hitting the player's ship sets pshiphit, which drives the shiphitmissx/z/shiphit1 chain.
+		if(other.gameObject.tag == "shipc"){
+		    if(count <= 0){
+            count = 1;
+			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).pshiphit = true;
+			
+            			Instantiate(xplo, transform.position, Quaternion.identity);
+					Instantiate(smoke, target, Quaternion.identity);
+				}
+			}	
+		// Cell handlers pick between count 0 (miss, plus a miss effect) and count 1 (hit); both
+		// destroy the shell, so only the first cell touched is handled.
+		if(other.gameObject.tag == "pblock"){
+			if(count == 0){
+			  Instantiate(miss, target, Quaternion.identity);
+			  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit());				
+			  
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+			// Destroying the shell also ends delayinv, so its timeout fallback never runs after a
+			// cell was reached.
+			Destroy (gameObject);
+				}
+				
+				if(count == 1){
+				  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+		   	     	Destroy (gameObject);
+				}
+
+			}
+			
+		// Landing on an enemy cell hands the turn to the enemy via state "enemyfire".
+		if(other.gameObject.tag == "eblock"){
+
+				if(count == 0){
+				 (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				  Instantiate(miss, target, Quaternion.identity);
+				
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+		   		   	 Destroy (gameObject);
+					} 
+				
+				if(count == 1){
+				    (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 
+					((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
+				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
+				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				    
+		   		   	 Destroy (gameObject);
+					}
+				}
+
+			}
+		// The two-player branch mirrors the one above but also starts changeturn and never sets
+		// pshiphit.
+		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).multiplayer == 1){
+			if(other.gameObject.tag == "eship"){
+				if(count <= 0){
+	  			    count = 1;
+					Instantiate(xplo, transform.position, Quaternion.identity);
+						Instantiate(smoke, target, Quaternion.identity);
+					
+				}
+			}
+		if(other.gameObject.tag == "shipc"){
+		    if(count <= 0){
+            count = 1;
+			
+            			Instantiate(xplo, transform.position, Quaternion.identity);
+					Instantiate(smoke, target, Quaternion.identity);
+				}
+			}	
+		if(other.gameObject.tag == "pblock"){
+			if(count == 0){
+			  Instantiate(miss, target, Quaternion.identity);
+			  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit());				
+			  
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+			Destroy (gameObject);
+				}
+				
+				if(count == 1){
+				  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+		   	     	Destroy (gameObject);
+				}
+
+			}
+			
+		if(other.gameObject.tag == "eblock"){
+
+				if(count == 0){
+				 (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				  Instantiate(miss, target, Quaternion.identity);
+				
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+		   		   	 Destroy (gameObject);
+					} 
+				
+				if(count == 1){
+				    (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 
+					((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
+				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
+				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+				    
+		   		   	 Destroy (gameObject);
+					}
+				}
+
+			}
+
+		}
+	
+
+	/// <summary>
+	/// Timeout fallback: vtest is stepped to 2 then 4, and if the shell has not hit a cell within
+	/// about 16.6 seconds the turn is handed back as if it missed.
+	/// </summary>
+	public virtual IEnumerator  delayinv() {
+		bool x = true;
+		yield return new WaitForSeconds (1.5f);
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).vtest = 2;
+		yield return new WaitForSeconds (0.1f);
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).vtest = 4;
+		yield return new WaitForSeconds (15);
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go"; 
+		// Each pass with pshiphit set moves one step along shiphitmissx, then shiphitmissz, then
+		// shiphit1; the checks run before the assignment so only one step is taken per pass.
+		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).pshiphit == x){
+			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz == x){
+			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphit1 = true;
+					}
+			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx == x){
+				((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz = true;
+					}
+			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx = true;
+			}
+        }	
+	
+}
