@@ -193,4 +193,13 @@ public bool carriere;
 	
 	
 	}
+
+	// The sections and turrets follow the hull's renderer through ifinvisible.
+	public void visible(){
+		renderer.enabled=true;
+	}
+
+	public void invisible(){
+		renderer.enabled=false;
+	}
 }

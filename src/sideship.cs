@@ -27,4 +27,18 @@ public partial class sideship : MonoBehaviour {
 		visible();
 		}
 	}
+
+	public void visible(){
+		show(true);
+	}
+
+	public void invisible(){
+		show(false);
+	}
+
+	void show(bool on){
+		foreach (GameObject icon in new GameObject[]{inv1,inv2,inv3,inv4,inv5,inv6}){
+			if (icon) icon.renderer.enabled=on;
+		}
+	}
 }

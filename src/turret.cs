@@ -25,8 +25,8 @@ public class turret : MonoBehaviour {
 
 
 //plane launch
-	public object startposition;
-	public object startrotation;
+	public Vector3 startposition;
+	public Quaternion startrotation;
 	public int planelaunch;
 
 	public GameObject launchvector;
