@@ -180,6 +180,8 @@ public static class Scenes {
 			boats[k].AddComponent<ghost>().boat = boats[k];
 			boats[k].AddComponent<Movered>();
 			boats[k].AddComponent<Rigidbody>();
+			Sighting eye = boats[k].AddComponent<Sighting>();
+			(eye.what, eye.colour) = (Kinds[k], true);
 		}
 		return boats;
 	}
