@@ -25,11 +25,11 @@ public class firecontroll : MonoBehaviour {
 	{
 		if(activeon2&&Input.GetKeyUp("space")){
 			activeon2=false;
-			gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().turretfire());
+			gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().eturretfire());
 		}
 		if(activeon&&Input.GetKeyUp("space")){
 			activeon=false;
-			gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().eturretfire());
+			gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().turretfire());
 		}
 	}
 

@@ -246,6 +246,22 @@ public class RuleTests : EngineTest {
 	}
 
 	[Fact]
+	public void SpaceStartsTheVolleyOfThePlayerWhoseTurnItIs() {
+		Gamemanager gm = Manager(1);
+		firecontroll fire = gm.pfire.GetComponent<firecontroll>();
+		Engine.Frame();
+		fire.activeon = true;
+		Engine.Key("space");
+		Assert.DoesNotContain("et", printed);
+		Engine.Run(2.1f);
+		Assert.Contains("efire", printed);
+		fire.activeon2 = true;
+		Engine.Key("space");
+		Assert.Contains("et", printed);
+		Assert.False(fire.activeon || fire.activeon2);
+	}
+
+	[Fact]
 	public void PauseMenuWritesDefaultsOnlyOnAFirstRun() {
 		PauseMenu2 menu = Obj(null).AddComponent<PauseMenu2>();
 		Time.timeScale = 0;
