@@ -332,8 +332,8 @@ public class Gamemanager : MonoBehaviour {
 	/// <summary>
 	/// Plays the animated shot from a randomly chosen player turret, then hands the turn on. Four
 	/// mode blocks (single/multi × animated/instant) run one after another. Each block is skipped
-	/// unless its multiplayer/anim pair matches, but the victory checks between blocks always run,
-	/// so efire or activeon2 can start more than once per call.
+	/// unless its multiplayer/anim pair matches. The waits between blocks always run; efire starts
+	/// only after the single-player block of the mode, but activeon2 can be set twice per call.
 	/// </summary>
 	public virtual IEnumerator  turretfire (){
 		animations = PlayerPrefs.GetInt("anim");
@@ -421,7 +421,7 @@ public class Gamemanager : MonoBehaviour {
 		// past the victory screen.
 		if (state != "victory"){
 			yield return new WaitForSeconds (2);}
-		if (state != "victory")
+		if (state != "victory" && multiplayer == 0 && animations == 1)
 		{
 			StartCoroutine (efire ());
 		}
@@ -461,7 +461,7 @@ public class Gamemanager : MonoBehaviour {
 		
 		if (state != "victory"){
 			yield return new WaitForSeconds (2);}
-		if (state != "victory")
+		if (state != "victory" && animations == 0 && multiplayer == 0)
 		{
 			StartCoroutine (efire ());
 		}

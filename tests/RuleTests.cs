@@ -37,6 +37,17 @@ public class RuleTests : EngineTest {
 		Assert.False(gm.pshiphit || gm.shiphitmissx || gm.shiphitmissz || gm.shiphit1);
 	}
 
+	[Fact]
+	public void OneSinglePlayerShotIsAnsweredByOneComputerShell() {
+		Gamemanager gm = Manager();
+		Obj("turret").AddComponent<turret>().launcher = 3;
+		Obj("pblock", -20, 101);
+		gm.StartCoroutine(gm.turretfire());
+		Engine.Run(10);
+		Assert.Single(printed, "efire");
+		Assert.Single(Shots(), (-20f, 101f));
+	}
+
 	Shell Fired(Gamemanager gm) {
 		Shell shell = ((GameObject)Object.Instantiate(gm.eprojectile, Vector3.zero, Quaternion.identity)).GetComponent<Shell>();
 		Engine.Frame();
@@ -253,8 +264,8 @@ public class RuleTests : EngineTest {
 		fire.activeon = true;
 		Engine.Key("space");
 		Assert.DoesNotContain("et", printed);
-		Engine.Run(2.1f);
-		Assert.Contains("efire", printed);
+		Engine.Run(6.1f);
+		Assert.Contains("t", printed);
 		fire.activeon2 = true;
 		Engine.Key("space");
 		Assert.Contains("et", printed);

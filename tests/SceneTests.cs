@@ -145,7 +145,7 @@ public class QuickGameTests : SceneTest {
 		Assert.False(section);
 		Assert.Contains(printed, line => line.StartsWith("[screen] hit"));
 		Assert.Contains("efire", printed);
-		Assert.True(Count("pblock") < 49);
+		RunUntil(() => Count("pblock") < 49);
 		List<(float, float)> ships = GameObject.FindGameObjectsWithTag("eship").SelectMany(Sections).Select(c => Cell(c.transform.position)).ToList();
 		GameObject water = GameObject.FindGameObjectsWithTag("eblock").First(c => !ships.Contains(Cell(c.transform.position)));
 		Fire(water.transform.position);
