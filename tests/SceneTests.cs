@@ -65,10 +65,8 @@ public class MenuTests : SceneTest {
 	[Fact]
 	public void TheFreeEditionKeepsTwoPlayerGamesBehindItsUpgradeBox() {
 		Engine.Click("Multi Player");
-		Engine.Frame();
 		Assert.Contains("Remove ads and unlock mucltiplayer", Engine.ScreenText);
 		Engine.Click("Okay!");
-		Engine.Frame();
 		Assert.DoesNotContain("Remove ads", Engine.ScreenText);
 		Engine.Click("Purchase");
 		Engine.Click("Multi Player");
