@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part: registers the scenes, starts the menu or the scene named on the command line,
-/// feeds typed commands to the engine stand-in, one a line, and prints what the screen shows.
+/// feeds typed commands to the engine stand-in, one a line, and prints what the screen shows
+/// whenever it changes.
 /// </summary>
 public static class Program {
 	public static void Main(string[] args) {
@@ -16,16 +17,18 @@ public static class Program {
 		for (string line; !Engine.QuitRequested && (line = Console.ReadLine()) != null;) {
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
-			if (words[0] == "tap" && words.Length == 3) Engine.Tap(Number(words[1]), Number(words[2]));
+			if (words[0] == "tap" && words.Length == 3 && Number(words[1], out float x) && Number(words[2], out float z)) Engine.Tap(x, z);
 			else if (words[0] == "click" && words.Length > 1) Engine.Click(line.Trim().Substring(6).Trim());
 			else if (words[0] == "key" && words.Length == 2) Engine.Key(words[1]);
-			else if (words[0] == "wait" && words.Length == 2) Engine.Run(Number(words[1]));
+			// Each frame of a wait shows what changed on the screen in that frame.
+			else if (words[0] == "wait" && words.Length == 2 && Number(words[1], out float seconds))
+				for (int i = (int)Math.Round(seconds / Engine.FrameSeconds); i > 0 && !Engine.QuitRequested; i--) { Engine.Frame(); Show(ref shown); }
 			else { Console.WriteLine("commands: tap X Z | click TEXT | key NAME | wait SECONDS"); continue; }
 			Show(ref shown);
 		}
 	}
 
-	static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+	static bool Number(string text, out float number) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
 	static void Show(ref string shown) {
 		if (Engine.ScreenText == shown) return;
