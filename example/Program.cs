@@ -12,8 +12,7 @@ public static class Program {
 		Scenes.Register();
 		Engine.Load(args.Length > 0 ? args[0] : "menu");
 		Engine.Frame();
-		string shown = null;
-		Show(ref shown);
+		Show();
 		for (string line; !Engine.QuitRequested && (line = Console.ReadLine()) != null;) {
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
@@ -21,16 +20,17 @@ public static class Program {
 			else if (words[0] == "click" && words.Length > 1) Engine.Click(line.Trim().Substring(6).Trim());
 			else if (words[0] == "key" && words.Length == 2) Engine.Key(words[1]);
 			// Each frame of a wait shows what changed on the screen in that frame.
-			else if (words[0] == "wait" && words.Length == 2 && Number(words[1], out float seconds))
-				for (int i = (int)Math.Round(seconds / Engine.FrameSeconds); i > 0 && !Engine.QuitRequested; i--) { Engine.Frame(); Show(ref shown); }
+			else if (words[0] == "wait" && words.Length == 2 && Number(words[1], out float seconds)) Engine.Run(seconds, Show);
 			else { Console.WriteLine("commands: tap X Z | click TEXT | key NAME | wait SECONDS"); continue; }
-			Show(ref shown);
+			Show();
 		}
 	}
 
 	static bool Number(string text, out float number) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
-	static void Show(ref string shown) {
+	static string shown;
+
+	static void Show() {
 		if (Engine.ScreenText == shown) return;
 		shown = Engine.ScreenText;
 		Console.WriteLine("[gui] " + (shown.Length > 0 ? shown : "(nothing)"));
