@@ -33,9 +33,8 @@ public class missile : MonoBehaviour {
 			pos.x=pos.x+3;
 			transform.position=pos;
 			Destroy(gameObject,10);
-			// An object tagged shell with a Shell component must exist at this point, or this line
-			// throws.
-			transform.LookAt(GameObject.FindWithTag("shell").GetComponent<Shell>().target);
+			// The missile faces curpla, the cell that the shell fired after it will be given.
+			transform.LookAt(gameman.GetComponent<Gamemanager>().curpla);
 			Quaternion rot=transform.rotation;
 			rot.x=0;
 			transform.rotation=rot;

@@ -48,6 +48,22 @@ public class RuleTests : EngineTest {
 		Assert.Single(Shots(), (-20f, 101f));
 	}
 
+	[Fact]
+	public void TheSubmarinesMissileTurnsTowardTheChosenCellBeforeAnyShellIsFired() {
+		Gamemanager gm = Manager();
+		gm.curpla = new Vector3(-19, 0, 103);
+		turret sub = Obj("turret").AddComponent<turret>();
+		(sub.launcher, sub.missile, sub.barrel) = (1, Prefab("missile"), Obj("barrel").transform);
+		sub.missile.AddComponent<missile>().cb = 1;
+		sub.missile.AddComponent<Rigidbody>();
+		sub.barrel.position = new Vector3(0, 3, 100);
+		sub.StartCoroutine(sub.fire());
+		Engine.Frame();
+		Assert.DoesNotContain(printed, line => line.StartsWith("[error]"));
+		Transform flying = GameObject.FindWithTag("missile").transform;
+		Assert.True(Vector3.Distance((flying.rotation * Vector3.forward).normalized, new Vector3(-22, 0, 3).normalized) < 0.01f);
+	}
+
 	Shell Fired(Gamemanager gm) {
 		Shell shell = ((GameObject)Object.Instantiate(gm.eprojectile, Vector3.zero, Quaternion.identity)).GetComponent<Shell>();
 		Engine.Frame();
