@@ -881,6 +881,7 @@ public class Gamemanager : MonoBehaviour {
 							eshell.GetComponent<Shell>().target = etarget.transform.position;
 							newtarget =  etarget.transform.position;
 							print ("empty");
+							break;
 							
 
 						}
@@ -890,16 +891,15 @@ public class Gamemanager : MonoBehaviour {
 				
 				
 				// edge98 is 98, or 100 on the small grid. Above it the -z step is still on the
-				// board. At or below it the search is dropped.
-				if (newtarget.z > edge98 ){
+				// board. At or below it the search is dropped. A search that the "empty" loop
+				// above already dropped has fired its shot.
+				if (pshiphit == true && newtarget.z > edge98 ){
 			move.transform.position = newtarget;
 					yield return new WaitForSeconds (0.1f);
 			
 			eshell = (GameObject)(Instantiate(eprojectile, epspawn.transform.position, epspawn.transform.rotation));
 			eshell.GetComponent<Shell>().target = newtarget;}
-				// This runs even if the "empty" loop above already fired a random shot, so one
-				// call can fire twice.
-				if (newtarget.z <= edge98){
+				if (pshiphit == true && newtarget.z <= edge98){
 					pshiphit = false;
 					shiphitmissx = false;
 					shiphitmissz = false;

@@ -7,7 +7,7 @@ using Xunit;
 public class RuleTests : EngineTest {
 	(float, float)? Turn(Gamemanager gm) {
 		gm.StartCoroutine(gm.efire());
-		Engine.Run(0.2f);
+		Engine.Run(0.3f);
 		return Shots().Cast<(float, float)?>().SingleOrDefault();
 	}
 
@@ -35,6 +35,12 @@ public class RuleTests : EngineTest {
 		(float, float)?[] walk = Enumerable.Range(0, 6).Select(_ => Turn(gm)).ToArray();
 		Assert.Equal(new (float, float)?[] { (-18, 103), (-17, 103), (-19, 104), (-20, 103), (-19, 102), (-19, 103) }, walk);
 		Assert.False(gm.pshiphit || gm.shiphitmissx || gm.shiphitmissz || gm.shiphit1);
+		// A spent cell on the last step drops the search with one random shell.
+		Obj("empty", -19, 102);
+		gm.hitpship();
+		(gm.shiphitmissx, gm.shiphitmissz, gm.shiphit1) = (true, true, true);
+		Assert.Equal((-19f, 103f), Turn(gm));
+		Assert.False(gm.pshiphit);
 	}
 
 	[Fact]
