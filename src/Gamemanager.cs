@@ -1110,20 +1110,20 @@ public class Gamemanager : MonoBehaviour {
 	public virtual void  victory (){
 		
 		state = "victory";
-		// Only the last assignment survives to Update, so only the enemy ships are made visible.
-		vtest = 1;
+		// vtest holds one request, so the own ships are shown at once and the enemy ships by vtest 3.
+		visibleshipsp ();
 		vtest = 3;
 		
 
 	}
 	/// <summary>
-	/// This is the loss screen, shown as "Player 2 Wins!". Like victory, only vtest 3 takes effect.
+	/// This is the loss screen, shown as "Player 2 Wins!". Like victory, it shows both fleets.
 	/// </summary>
 	public virtual void  victory2 (){
 		
 
 
-		vtest = 1;
+		visibleshipsp ();
 		vtest = 3;
 		state = "victory2";
 

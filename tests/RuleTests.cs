@@ -183,6 +183,7 @@ public class RuleTests : EngineTest {
 		display.inv1.AddComponent<Renderer>();
 		display.inv2.AddComponent<Renderer>();
 		GameObject root = Obj(player ? "ship" : "eship");
+		root.AddComponent<Renderer>();
 		ship s = root.AddComponent<ship>();
 		typeof(ship).GetField(flag).SetValue(s, true);
 		(s.playership, s.explosion, s.shipc1, s.shipc2, s.turret1) = (player, Prefab("explosion"), Obj(null), Obj(null), Obj("turret"));
