@@ -23,6 +23,7 @@ public static class Scenes {
 		{ { 0, 0 }, { 1, 2 }, { 3, 4 }, { 0, 5 }, { 2, 6 } },
 		{ { 5, 6 }, { 4, 0 }, { 0, 1 }, { 2, 3 }, { 0, 5 } },
 		{ { 2, 1 }, { 4, 2 }, { 0, 4 }, { 0, 0 }, { 1, 6 } },
+		{ { 0, 6 }, { 4, 4 }, { 0, 2 }, { 3, 0 }, { 1, 3 } },
 	};
 
 	static GameObject Obj(string name, float x, float y, float z, string tag = null, GameObject parent = null) {
@@ -140,8 +141,8 @@ public static class Scenes {
 		gm.pfire = Obj("fire control", 0, 0, 0);
 		gm.pfire.AddComponent<firecontroll>().button = new Texture2D("fire");
 		if (multi) return;
-		GameObject[] layouts = new GameObject[3];
-		for (int l = 0; l < 3; l++) {
+		GameObject[] layouts = new GameObject[4];
+		for (int l = 0; l < 4; l++) {
 			layouts[l] = Prefab("enemy layout " + (l + 1));
 			for (int k = 0; k < 5; k++) {
 				GameObject boat = Boat(p, k, true, false, layouts[l]);
@@ -149,8 +150,8 @@ public static class Scenes {
 				boat.renderer.enabled = false;
 			}
 		}
-		if (small) (gm.eships5, gm.eships6, gm.eships7) = (layouts[0], layouts[1], layouts[2]);
-		else (gm.eships1, gm.eships2, gm.eships3) = (layouts[0], layouts[1], layouts[2]);
+		if (small) (gm.eships5, gm.eships6, gm.eships7, gm.eships8) = (layouts[0], layouts[1], layouts[2], layouts[3]);
+		else (gm.eships1, gm.eships2, gm.eships3, gm.eships4) = (layouts[0], layouts[1], layouts[2], layouts[3]);
 	}
 
 	/// <summary>n by n cells from (x0, z0) with an edge around them; the player's cell (-19, 103) is the start box.</summary>

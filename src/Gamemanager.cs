@@ -94,9 +94,8 @@ public class Gamemanager : MonoBehaviour {
 			curpla.x = -19;
 			curpla.z = 103;
 			
-			// The int overload of Random.Range excludes the max, so this gives 1 to 3. The layouts
-			// eships4 and eships8 are never chosen.
-			eshipplacement = Random.Range (1,4);
+			// The int overload of Random.Range excludes the max, so this gives 1 to 4.
+			eshipplacement = Random.Range (1,5);
 			
 			if (eshipplacement == 1 && smallgrid == 0) {
 				Instantiate (eships1, eshipspawn.transform.position, eshipspawn.transform.rotation);}
