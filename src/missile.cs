@@ -37,6 +37,7 @@ public class missile : MonoBehaviour {
 			transform.LookAt(gameman.GetComponent<Gamemanager>().curpla);
 			Quaternion rot=transform.rotation;
 			rot.x=0;
+			rot.z=0;
 			transform.rotation=rot;
 
 		}
@@ -54,6 +55,7 @@ public class missile : MonoBehaviour {
 			else{
 				Quaternion rot=transform.rotation;
 				rot.x=0;
+				rot.z=0;
 				transform.rotation=rot;
 				// Thrust along the missile's own forward axis is added again every physics step.
 				rigidbody.AddRelativeForce(0,0,1.5f);
