@@ -141,8 +141,8 @@ public static class Scenes {
 		gm.pfire = Obj("fire control", 0, 0, 0);
 		gm.pfire.AddComponent<firecontroll>().button = new Texture2D("fire");
 		if (multi) return;
-		GameObject[] layouts = new GameObject[4];
-		for (int l = 0; l < 4; l++) {
+		GameObject[] layouts = new GameObject[Layouts.GetLength(0)];
+		for (int l = 0; l < layouts.Length; l++) {
 			layouts[l] = Prefab("enemy layout " + (l + 1));
 			for (int k = 0; k < 5; k++) {
 				GameObject boat = Boat(p, k, true, false, layouts[l]);

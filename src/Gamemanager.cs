@@ -898,7 +898,7 @@ public class Gamemanager : MonoBehaviour {
 			
 			eshell = (GameObject)(Instantiate(eprojectile, epspawn.transform.position, epspawn.transform.rotation));
 			eshell.GetComponent<Shell>().target = newtarget;}
-				if (pshiphit == true && newtarget.z <= edge98){
+				if (newtarget.z <= edge98){
 					pshiphit = false;
 					shiphitmissx = false;
 					shiphitmissz = false;
