@@ -14,6 +14,6 @@ public class Movered : MonoBehaviour {
 	
 	public virtual void Update()  {
 
-				transform.position = ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).curpla;
+				transform.position = gameman.GetComponent<Gamemanager>().curpla;
 	}
 }

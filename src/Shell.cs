@@ -38,7 +38,7 @@ public class Shell : MonoBehaviour {
 	public virtual void OnTriggerEnter( Collider other  )  {
 		// The single-player branch runs only after test is cleared; test starts true and nothing
 		// shown clears it.
-		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).multiplayer == 0 && !test){
+		if(gameman.GetComponent<Gamemanager>().multiplayer == 0 && !test){
 			if(other.gameObject.tag == "eship"){
 				// count goes to 1 on the first ship contact, so later ship colliders spawn no
 				// extra explosions and the cell handler below takes the hit path.
@@ -53,7 +53,7 @@ public class Shell : MonoBehaviour {
 		if(other.gameObject.tag == "shipc"){
 		    if(count <= 0){
             count = 1;
-			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).pshiphit = true;
+			gameman.GetComponent<Gamemanager>().pshiphit = true;
 			
             			Instantiate(xplo, transform.position, Quaternion.identity);
 					Instantiate(smoke, target, Quaternion.identity);
@@ -64,21 +64,21 @@ public class Shell : MonoBehaviour {
 		if(other.gameObject.tag == "pblock"){
 			if(count == 0){
 			  Instantiate(miss, target, Quaternion.identity);
-			  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit());				
+			  other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit());				
 			  
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+			  gameman.GetComponent<Gamemanager>().resettoenemycamera();
+			  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+			  gameman.GetComponent<Gamemanager>().state = "go";
 			// Destroying the shell also ends delayinv, so its timeout fallback never runs after a
 			// cell was reached.
 			Destroy (gameObject);
 				}
 				
 				if(count == 1){
-				  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				  other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
+				 gameman.GetComponent<Gamemanager>().state = "go";
+				 gameman.GetComponent<Gamemanager>().resettoenemycamera();
+				 gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
 		   	     	Destroy (gameObject);
 				}
 
@@ -88,21 +88,21 @@ public class Shell : MonoBehaviour {
 		if(other.gameObject.tag == "eblock"){
 
 				if(count == 0){
-				 (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
 				  Instantiate(miss, target, Quaternion.identity);
 				
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+				  gameman.GetComponent<Gamemanager>().state = "enemyfire";
+				  gameman.GetComponent<Gamemanager>().resetcamera();
+				  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
 		   		   	 Destroy (gameObject);
 					} 
 				
 				if(count == 1){
-				    (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				    other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
 				 
-					((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
-				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
-				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
+					gameman.GetComponent<Gamemanager>().state = "enemyfire";
+				    gameman.GetComponent<Gamemanager>().resetcamera();
+				    gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
 				    
 		   		   	 Destroy (gameObject);
 					}
@@ -111,7 +111,7 @@ public class Shell : MonoBehaviour {
 			}
 		// The two-player branch mirrors the one above but also starts changeturn and never sets
 		// pshiphit.
-		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).multiplayer == 1){
+		if(gameman.GetComponent<Gamemanager>().multiplayer == 1){
 			if(other.gameObject.tag == "eship"){
 				if(count <= 0){
 	  			    count = 1;
@@ -131,21 +131,21 @@ public class Shell : MonoBehaviour {
 		if(other.gameObject.tag == "pblock"){
 			if(count == 0){
 			  Instantiate(miss, target, Quaternion.identity);
-			  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit());				
+			  other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit());				
 			  
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
-			  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
+			  gameman.GetComponent<Gamemanager>().resettoenemycamera();
+			  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+			  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().changeturn());
+			  gameman.GetComponent<Gamemanager>().state = "go";
 			Destroy (gameObject);
 				}
 				
 				if(count == 1){
-				  (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go";
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-				 ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+				  other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
+				 gameman.GetComponent<Gamemanager>().state = "go";
+				 gameman.GetComponent<Gamemanager>().resettoenemycamera();
+				 gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+				 gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().changeturn());
 		   	     	Destroy (gameObject);
 				}
 
@@ -154,23 +154,23 @@ public class Shell : MonoBehaviour {
 		if(other.gameObject.tag == "eblock"){
 
 				if(count == 0){
-				 (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				 other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
 				  Instantiate(miss, target, Quaternion.identity);
 				
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-				  ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+				  gameman.GetComponent<Gamemanager>().state = "enemyfire";
+				  gameman.GetComponent<Gamemanager>().resetcamera();
+				  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+				  gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().changeturn());
 		   		   	 Destroy (gameObject);
 					} 
 				
 				if(count == 1){
-				    (((button)other.GetComponent(typeof(button)))).StartCoroutine(((button)other.GetComponent(typeof(button))).hit2());
+				    other.GetComponent<button>().StartCoroutine(other.GetComponent<button>().hit2());
 				 
-					((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "enemyfire";
-				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resetcamera();
-				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-				    ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
+					gameman.GetComponent<Gamemanager>().state = "enemyfire";
+				    gameman.GetComponent<Gamemanager>().resetcamera();
+				    gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+				    gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().changeturn());
 				    
 		   		   	 Destroy (gameObject);
 					}
@@ -188,24 +188,24 @@ public class Shell : MonoBehaviour {
 	public virtual IEnumerator  delayinv() {
 		bool x = true;
 		yield return new WaitForSeconds (1.5f);
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).vtest = 2;
+		gameman.GetComponent<Gamemanager>().vtest = 2;
 		yield return new WaitForSeconds (0.1f);
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).vtest = 4;
+		gameman.GetComponent<Gamemanager>().vtest = 4;
 		yield return new WaitForSeconds (15);
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).resettoenemycamera();
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).movedelay());
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).StartCoroutine(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).changeturn());
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state = "go"; 
+		gameman.GetComponent<Gamemanager>().resettoenemycamera();
+		gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().movedelay());
+		gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().changeturn());
+		gameman.GetComponent<Gamemanager>().state = "go"; 
 		// Each pass with pshiphit set moves one step along shiphitmissx, then shiphitmissz, then
 		// shiphit1; the checks run before the assignment so only one step is taken per pass.
-		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).pshiphit == x){
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz == x){
-			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphit1 = true;
+		if(gameman.GetComponent<Gamemanager>().pshiphit == x){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissz == x){
+			gameman.GetComponent<Gamemanager>().shiphit1 = true;
 					}
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx == x){
-				((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz = true;
+			if(gameman.GetComponent<Gamemanager>().shiphitmissx == x){
+				gameman.GetComponent<Gamemanager>().shiphitmissz = true;
 					}
-			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx = true;
+			gameman.GetComponent<Gamemanager>().shiphitmissx = true;
 			}
         }	
 	

@@ -19,7 +19,7 @@ public class button : MonoBehaviour {
 	public virtual void Start()  {
 		// The cell with startbox 1 sets the initial selection position on load.
 		if(startbox == 1){
-      ((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).curpla = transform.position;
+      gameman.GetComponent<Gamemanager>().curpla = transform.position;
 	}
     }
 	
@@ -31,21 +31,21 @@ public class button : MonoBehaviour {
 		if(transform.tag == "pblock" || transform.tag == "eblock"){
 			// During "starting" only pblock cells may be chosen, and during "go" only eblock
 			// cells.
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state == "starting"){
+			if(gameman.GetComponent<Gamemanager>().state == "starting"){
 				if(transform.tag == "eblock"){
 					return;
 				}
 			}
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).state == "go"){
+			if(gameman.GetComponent<Gamemanager>().state == "go"){
 				if(transform.tag == "pblock"){
 					return;
 				}
 			}
 			// Movered is re-enabled here so the marker starts following curpla again.
-			if(((Movered)(((Movered)move.GetComponent(typeof(Movered))))).enabled == false){
-			((Movered)(((Movered)move.GetComponent(typeof(Movered))))).enabled = true;
+			if(move.GetComponent<Movered>().enabled == false){
+			move.GetComponent<Movered>().enabled = true;
 			}
-		((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).curpla = transform.position;
+		gameman.GetComponent<Gamemanager>().curpla = transform.position;
 		}
 	}
 	
@@ -68,14 +68,14 @@ public class button : MonoBehaviour {
 		
 		// Same one-step pshiphit chain as in Shell.delayinv, run when the shell lands on a player
 		// cell.
-		if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).pshiphit == x){
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz == x){
-			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphit1 = true;
+		if(gameman.GetComponent<Gamemanager>().pshiphit == x){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissz == x){
+			gameman.GetComponent<Gamemanager>().shiphit1 = true;
 				}
-			if(((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx == x){
-				((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissz = true;
+			if(gameman.GetComponent<Gamemanager>().shiphitmissx == x){
+				gameman.GetComponent<Gamemanager>().shiphitmissz = true;
 				}
-			((Gamemanager)(((Gamemanager)gameman.GetComponent(typeof(Gamemanager))))).shiphitmissx = true;
+			gameman.GetComponent<Gamemanager>().shiphitmissx = true;
 			}	
 		Instantiate (splash, transform.position, transform.rotation);
 		// Tag change is delayed so it does not alter the cell while the shell's trigger handling
