@@ -15,7 +15,7 @@ public class Menuscriptmover : MonoBehaviour {
 	
   public virtual void Start()  {
 		// First call fires immediately, so move1 becomes 2 before the first frame is drawn.
-		InvokeRepeating ("go", (float)(0), (float)(10));
+		InvokeRepeating ("go", 0, 10);
 	}
 	
 	public virtual void Update()  {

@@ -97,8 +97,8 @@ public class turret : MonoBehaviour {
 
 			planelaunch=0;
 			reset();
-			transform.position=(Vector3)startposition;
-			transform.rotation=(Quaternion)startrotation;
+			transform.position=startposition;
+			transform.rotation=startrotation;
 
 
 		}
@@ -112,8 +112,8 @@ public class turret : MonoBehaviour {
 		
 		// A launcher 2 plane that is not flying is pinned to its start pose every physics step.
 		if(planelaunch==0&&launcher==2&&animations==1){
-		transform.position=(Vector3)startposition;
-		transform.rotation=(Quaternion)startrotation;
+		transform.position=startposition;
+		transform.rotation=startrotation;
 		}
 	 //plane
 
