@@ -208,8 +208,7 @@ public class Gamemanager : MonoBehaviour {
 		}
 		else
 		{
-			Vector3 position = fireingturret.GetComponent<turret>().startposition;
-		transform.LookAt (position );
+		transform.LookAt (fireingturret.GetComponent<turret>().startposition);
 		if (Vector3.Distance (fireingturret.GetComponent<turret>().startposition, transform.position) <= 2)
 			{}
 		else

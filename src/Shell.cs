@@ -186,7 +186,6 @@ public class Shell : MonoBehaviour {
 	/// about 16.6 seconds the turn is handed back as if it missed.
 	/// </summary>
 	public virtual IEnumerator  delayinv() {
-		bool x = true;
 		yield return new WaitForSeconds (1.5f);
 		gameman.GetComponent<Gamemanager>().vtest = 2;
 		yield return new WaitForSeconds (0.1f);
@@ -198,11 +197,11 @@ public class Shell : MonoBehaviour {
 		gameman.GetComponent<Gamemanager>().state = "go"; 
 		// Each pass with pshiphit set moves one step along shiphitmissx, then shiphitmissz, then
 		// shiphit1; the checks run before the assignment so only one step is taken per pass.
-		if(gameman.GetComponent<Gamemanager>().pshiphit == x){
-			if(gameman.GetComponent<Gamemanager>().shiphitmissz == x){
+		if(gameman.GetComponent<Gamemanager>().pshiphit){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissz){
 			gameman.GetComponent<Gamemanager>().shiphit1 = true;
 					}
-			if(gameman.GetComponent<Gamemanager>().shiphitmissx == x){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissx){
 				gameman.GetComponent<Gamemanager>().shiphitmissz = true;
 					}
 			gameman.GetComponent<Gamemanager>().shiphitmissx = true;

@@ -61,18 +61,17 @@ public class button : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator  hit() {
-		bool x = true;
 		print("miss");
 		Instantiate(hitm, transform.position, transform.rotation);
 		
 		
 		// Same one-step pshiphit chain as in Shell.delayinv, run when the shell lands on a player
 		// cell.
-		if(gameman.GetComponent<Gamemanager>().pshiphit == x){
-			if(gameman.GetComponent<Gamemanager>().shiphitmissz == x){
+		if(gameman.GetComponent<Gamemanager>().pshiphit){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissz){
 			gameman.GetComponent<Gamemanager>().shiphit1 = true;
 				}
-			if(gameman.GetComponent<Gamemanager>().shiphitmissx == x){
+			if(gameman.GetComponent<Gamemanager>().shiphitmissx){
 				gameman.GetComponent<Gamemanager>().shiphitmissz = true;
 				}
 			gameman.GetComponent<Gamemanager>().shiphitmissx = true;

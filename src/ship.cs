@@ -148,7 +148,6 @@ public bool carriere;
 
 	public void dead(){
 
-	bool True=true;
 
 
 	// Set first so the Update check cannot call dead() again on the next frame.
@@ -158,7 +157,7 @@ public bool carriere;
 
 		StartCoroutine (sink());
 
-		if (playership==True){
+		if (playership){
 			gameman.GetComponent<Gamemanager>().StartCoroutine(gameman.GetComponent<Gamemanager>().deadship());
 
 		}			
