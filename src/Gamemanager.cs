@@ -342,9 +342,7 @@ public class Gamemanager : MonoBehaviour {
 			// empty array throws.
 			turretarray = GameObject.FindGameObjectsWithTag ("turret");
 			
-			int randTurretNo;
-			randTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing1";
 			
@@ -428,9 +426,7 @@ public class Gamemanager : MonoBehaviour {
 		if (animations == 0 && multiplayer == 0) {
 			turretarray = GameObject.FindGameObjectsWithTag ("turret");
 			
-			int randTurretNo;
-			randTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing1";
 			
@@ -470,9 +466,7 @@ public class Gamemanager : MonoBehaviour {
 			print ("t");
 			turretarray = GameObject.FindGameObjectsWithTag ("turret");
 			
-			int randTurretNo;
-			randTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing1";
 			
@@ -549,9 +543,7 @@ public class Gamemanager : MonoBehaviour {
 			print ("t");
 			turretarray = GameObject.FindGameObjectsWithTag ("turret");
 			
-			int randTurretNo;
-			randTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing1";
 			
@@ -596,9 +588,7 @@ public class Gamemanager : MonoBehaviour {
 			
 			turretarray = GameObject.FindGameObjectsWithTag ("eturret");
 			
-			int randerTurretNo;
-			randerTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randerTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing2";
 			
@@ -676,9 +666,7 @@ public class Gamemanager : MonoBehaviour {
 			
 			turretarray = GameObject.FindGameObjectsWithTag ("eturret");
 			
-			int randerTurretNo;
-			randerTurretNo = Random.Range (0, turretarray.Length);	
-			fireingturret =  turretarray[randerTurretNo];
+			fireingturret =  turretarray[Random.Range (0, turretarray.Length)];
 			
 			state = "fireing2";
 			
@@ -721,8 +709,7 @@ public class Gamemanager : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  efire (){
 		animations = PlayerPrefs.GetInt("anim");
-		GameObject[] emptyy;
-		emptyy = GameObject.FindGameObjectsWithTag ("empty");
+		GameObject[] emptysquares = GameObject.FindGameObjectsWithTag ("empty");
 		
 		print ("efire");
 		if (multiplayer == 0) {
@@ -734,9 +721,7 @@ public class Gamemanager : MonoBehaviour {
 			
 			psquarearray = GameObject.FindGameObjectsWithTag ("pblock");
 			
-			int randsquareNo;
-			randsquareNo = Random.Range (0, psquarearray.Length);	
-			etarget =  psquarearray[randsquareNo];
+			etarget =  psquarearray[Random.Range (0, psquarearray.Length)];
 			
 			
 			
@@ -764,7 +749,7 @@ public class Gamemanager : MonoBehaviour {
 					// Comparing floats with == only matches when the "empty" markers sit at
 					// exactly the same coordinates as the stepped target. The unit steps must land
 					// on the same values the markers use.
-					foreach (var empty in emptyy) {
+					foreach (var empty in emptysquares) {
 					if (empty.transform.position.x == newtarget.x){
 						if (empty.transform.position.z == newtarget.z){
 							shiphitmissx = true;
@@ -793,7 +778,7 @@ public class Gamemanager : MonoBehaviour {
 
 				}	
 				
-				foreach (var empty in emptyy) {
+				foreach (var empty in emptysquares) {
 					if (empty.transform.position.z == newtarget.z){
 						if (empty.transform.position.x == newtarget.x){
 							shiphitmissz = true;
@@ -826,7 +811,7 @@ public class Gamemanager : MonoBehaviour {
 
 				}
 				
-				foreach (var empty in emptyy) {
+				foreach (var empty in emptysquares) {
 					if (empty.transform.position.x == newtarget.x){
 						if (empty.transform.position.z == newtarget.z){
 							shiphit1 = true;
@@ -852,7 +837,7 @@ public class Gamemanager : MonoBehaviour {
 				
 	
 		
-				foreach (var empty in emptyy) {
+				foreach (var empty in emptysquares) {
 					if (empty.transform.position.x == newtarget.x){
 						if (empty.transform.position.z == newtarget.z){
 							pshiphit = false;
@@ -866,9 +851,7 @@ public class Gamemanager : MonoBehaviour {
 							
 							// psquarearray is only filled in the no-hit branch. This relies on an
 							// earlier random shot in the same game having populated it.
-							int randsquareNo;
-							randsquareNo = Random.Range (0, psquarearray.Length);	
-							etarget =  psquarearray[randsquareNo];
+							etarget =  psquarearray[Random.Range (0, psquarearray.Length)];
 							
 							
 							
@@ -907,9 +890,7 @@ public class Gamemanager : MonoBehaviour {
 					
 					
 					
-					int randsquareNo;
-					randsquareNo = Random.Range (0, psquarearray.Length);	
-					etarget =  psquarearray[randsquareNo];
+					etarget =  psquarearray[Random.Range (0, psquarearray.Length)];
 					
 					
 					
@@ -1058,35 +1039,23 @@ public class Gamemanager : MonoBehaviour {
 	}
 	
 	public virtual void  invisibleshipsp (){
-		GameObject[] ships;
-		
-		ships = GameObject.FindGameObjectsWithTag ("ship");
-		foreach (GameObject shipObject in ships) {
+		foreach (GameObject shipObject in GameObject.FindGameObjectsWithTag ("ship")) {
 		if (shipObject.GetComponent <ship>())shipObject.GetComponent <ship>().invisible ();
 		} 
 	}
 	public virtual void  invisibleshipse (){
-		GameObject[] ships;
-		
-		ships = GameObject.FindGameObjectsWithTag ("eship");
-		foreach (GameObject shipObject in ships) {
+		foreach (GameObject shipObject in GameObject.FindGameObjectsWithTag ("eship")) {
 			shipObject.GetComponent <ship>().invisible ();
 		} 
 	}
 	
 	public virtual void  visibleshipsp (){
-		GameObject[] ships;
-		
-		ships = GameObject.FindGameObjectsWithTag ("ship");
-		foreach (GameObject shipObject in ships) {
+		foreach (GameObject shipObject in GameObject.FindGameObjectsWithTag ("ship")) {
 			shipObject.GetComponent <ship>().visible ();
 		} 
 	}
 	public virtual void  visibleshipse (){
-		GameObject[] ships;
-		
-		ships = GameObject.FindGameObjectsWithTag ("eship");
-		foreach (GameObject shipObject in ships) {
+		foreach (GameObject shipObject in GameObject.FindGameObjectsWithTag ("eship")) {
 			shipObject.GetComponent <ship>().visible ();
 		} 
 	}
