@@ -1,14 +1,12 @@
+using UnityEngine;
+
 [System.Serializable]
-public class destroyaftertime : UnityEngine.MonoBehaviour
+public class destroyaftertime : MonoBehaviour
 {
-	public destroyaftertime ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		// Removes the whole GameObject, not only this script, two seconds after Start.
-		UnityEngine.Object.Destroy (base.gameObject, 2f);
+		Destroy (gameObject, 2f);
 	}
 	
 	public virtual void Update ()

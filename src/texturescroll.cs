@@ -1,11 +1,6 @@
 using UnityEngine;
 
 public class texturescroll : MonoBehaviour {
-	public texturescroll (){
-		scrollSpeed=.5f;
-	}
-
-
 	public float scrollSpeed = .5f;
 
 	void Update () {
