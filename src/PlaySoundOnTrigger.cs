@@ -3,12 +3,8 @@ using UnityEngine;
 [RequireComponent (typeof (AudioSource))]
 public class PlaySoundOnTrigger : MonoBehaviour
 {
-    public bool onlyPlayOnce;
+    public bool onlyPlayOnce = true;
     private bool playedOnce;
-	public PlaySoundOnTrigger()
-	{
-		onlyPlayOnce=true;
-	}
     void OnTriggerEnter()
     {
         // With onlyPlayOnce, which is the default, only the first trigger entry plays the sound.

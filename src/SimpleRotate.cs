@@ -2,12 +2,7 @@ using UnityEngine;
 
 public class SimpleRotate : MonoBehaviour {
 
-    public float speed;
-
-    public SimpleRotate ()
-    {
-speed=4;
-	}
+    public float speed = 4;
 
     /// <summary>
     /// Update runs only while some camera sees this object. It spins 4 degrees per second around z

@@ -2,12 +2,8 @@ using UnityEngine;
 
 public class rotatearound : MonoBehaviour {
 	public GameObject turret;
-	public int degrees;
+	public int degrees = 10;
 	// Use this for initialization
-	public rotatearound ()
-{degrees=10;
-					
-	}
 	void Start () {
 	}
 

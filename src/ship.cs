@@ -18,17 +18,13 @@ public class ship : MonoBehaviour {
 //gameman
 
 public GameObject gameman;
-public bool playership;
-public bool deaded;
-
 
 /// <summary>
 /// Defaults to a player ship. Enemy ships must clear playership so that dead() reports to edeadship
 /// instead of deadship.
 /// </summary>
-public ship(){
-		playership=true;
-}
+public bool playership = true;
+public bool deaded;
 
 public int sinking;
 public GameObject turret1;

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class turret : MonoBehaviour {
 	public GameObject gameman;
-	public float damping;
+	public float damping = .5f;
 	public Vector3 curpla;
 
 	public GameObject shot;
@@ -17,11 +17,6 @@ public class turret : MonoBehaviour {
 
 	public int launcher;
 	public GameObject missile;
-
-	public turret (){
-		damping=.5f;
-		animations=1;
-	}
 
 
 //plane launch
@@ -34,7 +29,7 @@ public class turret : MonoBehaviour {
 	public Transform back;
 	public GameObject smoke;
 	public GameObject smoke2;
-	public int animations;
+	public int animations = 1;
 	// Use this for initialization
 	void Start ()
 	{
