@@ -11,7 +11,7 @@ public class music : MonoBehaviour
 		
 	public void Awake () {
 		DontDestroyOnLoad(transform.gameObject);
-		SoundSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+		SoundSource = gameObject.AddComponent<AudioSource>();
 		SoundSource.loop = true;
 	}
 	
