@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class GlowChange : MonoBehaviour {
-	public int signalsNeeded;
+	public int signalsNeeded = 1;
 	
 	public void OnSignal () {
 		// Tints only when the count reaches exactly 0, then disables itself. Further calls go
@@ -11,9 +11,5 @@ public class GlowChange : MonoBehaviour {
 			renderer.material.SetColor("_TintColor", new Color(0.29f, 0.64f,0.15f,0.5f));
 			enabled = false;
 		}
-	}
-	
-	public GlowChange(){
-		signalsNeeded = 1;
 	}
 }
